@@ -219,10 +219,7 @@ public class JobTests {
 	[Fact]
 	public void ShadowKillsThePlayerWhoRestartsWithX() {
 		Load("1_Kitchen");
-		SkipIntro();
-		Walk("Horizontal", 1, 125);
-		Walk("Vertical", 1, 45);
-		Frames(40);
+		WalkIntoShadow();
 		GameObject player = Find("player");
 		Assert.False(player.collider2D.enabled);
 		Assert.False(player.GetComponent<PlayerMovement>().canMove);

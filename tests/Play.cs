@@ -43,6 +43,14 @@ public static class Play {
 		Frames(25);
 	}
 
+	/// <summary>Walks from the start past the door and up into the shadow that guards there.</summary>
+	public static void WalkIntoShadow() {
+		SkipIntro();
+		Walk("Horizontal", 1, 125);
+		Walk("Vertical", 1, 45);
+		Frames(40);
+	}
+
 	public static void TypeToEnd(OverlayManager overlay) {
 		for (int i = 0; i < 1000 && !overlay.pressX.enabled; i++)
 			Engine.Frame();

@@ -61,10 +61,7 @@ public class RuleTests {
 	[Fact]
 	public void EnterAfterDeathRestartsAtOnce() {
 		Load("1_Kitchen");
-		SkipIntro();
-		Walk("Horizontal", 1, 125);
-		Walk("Vertical", 1, 45);
-		Frames(40);
+		WalkIntoShadow();
 		Assert.False(Find("player").collider2D.enabled);
 		Press(KeyCode.Return);
 		Assert.Equal(0f, Find("player").transform.position.x);
