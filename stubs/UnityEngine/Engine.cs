@@ -8,7 +8,8 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float time { get; internal set; }
-		public static float deltaTime { get { return Engine.FrameTime; } }
+		public static float fixedDeltaTime = 0.02f;
+		public static float deltaTime { get { return Engine.stepping ? fixedDeltaTime : Engine.FrameTime; } }
 		public static float realtimeSinceStartup { get { return time; } }
 	}
 
@@ -56,13 +57,15 @@ namespace UnityEngine {
 	/// </summary>
 	public static class Engine {
 
-		public const float FrameTime = 0.02f;
+		public static float FrameTime = 0.02f;
 		public static List<AudioClip> played = new List<AudioClip>();
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		internal static HashSet<string> clicks = new HashSet<string>();
 		internal static string pendingLevel;
+		internal static bool stepping;
+		private static float unstepped;
 		private static Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		private static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 		private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
@@ -76,6 +79,7 @@ namespace UnityEngine {
 			scene.Clear();
 			started.Clear();
 			touching.Clear();
+			unstepped = 0;
 			Application.loadedLevelName = level;
 			levels[level]();
 		}
@@ -100,10 +104,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour behaviour in Parts<MonoBehaviour>())
 				if (Receives(behaviour) && started.Add(behaviour))
 					Send(behaviour, "Start");
-			Broadcast("FixedUpdate");
-			foreach (Rigidbody2D body in Parts<Rigidbody2D>())
-				body.transform.position += (Vector3)(body.velocity * FrameTime);
-			Triggers();
+			for (unstepped += FrameTime; unstepped >= Time.fixedDeltaTime; unstepped -= Time.fixedDeltaTime)
+				Step();
 			Broadcast("Update");
 			Broadcast("OnGUI");
 			Time.time += FrameTime;
@@ -111,6 +113,15 @@ namespace UnityEngine {
 			clicks.Clear();
 			if (pendingLevel != null)
 				Load(pendingLevel);
+		}
+
+		private static void Step() {
+			stepping = true;
+			Broadcast("FixedUpdate");
+			foreach (Rigidbody2D body in Parts<Rigidbody2D>())
+				body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
+			Triggers();
+			stepping = false;
 		}
 
 		private static void Triggers() {
