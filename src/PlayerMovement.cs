@@ -16,8 +16,8 @@ public class PlayerMovement : MonoBehaviour {
 	void Update () {
 		if (this.canMove) {
 			// Input is read in Update and applied in FixedUpdate; the axes already give smoothing.
-			float horizontal = Input.GetAxis ("Horizontal") * speed * Time.deltaTime;
-			float vertical = Input.GetAxis ("Vertical") * speed * Time.deltaTime;
+			float horizontal = Input.GetAxis ("Horizontal") * speed * Time.fixedDeltaTime;
+			float vertical = Input.GetAxis ("Vertical") * speed * Time.fixedDeltaTime;
 			mov = new Vector2 (horizontal, vertical);
 		}
 	}
@@ -30,11 +30,10 @@ public class PlayerMovement : MonoBehaviour {
 				rigidbody2D.velocity = mov;
 			} else {
 				rigidbody2D.velocity = Vector2.zero;
+				mov = Vector2.zero;
 				animator.SetBool("isMoving", false);
 			}
 		
-		// mov keeps its last value while movement is blocked, so isMoving can turn true again
-		// here.
 		if (Mathf.Abs(mov.x) > 0f || Mathf.Abs(mov.y) > 0f) {
 			animator.SetBool("isMoving", true);
 		} else {

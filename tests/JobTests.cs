@@ -80,6 +80,11 @@ public class JobTests {
 		Assert.InRange(player.transform.position.x, 0.7f, 0.75f);
 		Assert.True(animator.GetBool("isMoving"));
 		Assert.Equal(1, animator.GetInteger("Direction"));
+		float x = player.transform.position.x;
+		Engine.FrameTime = 0.01f;
+		Walk("Horizontal", 1, 20);
+		Assert.Equal(x + 0.8f, player.transform.position.x, 3);	// 0.2 s at 4 a second, as at 0.02 s a frame
+		Engine.FrameTime = 0.02f;
 		Walk("Horizontal", -1, 2);
 		Assert.Equal(3, animator.GetInteger("Direction"));
 		Walk("Vertical", 1, 2);
