@@ -37,7 +37,7 @@ public static class Program {
 		}
 		if ((verb == "x" || verb == "return") && words.Length == 1) {
 			Engine.Press(verb == "x" ? KeyCode.X : KeyCode.Return);
-			return Frames(1);
+			return Frames(2);
 		}
 		int count = 1;
 		if (words.Length > 2 || words.Length == 2 && !(int.TryParse(words[1], out count) && count > 0))

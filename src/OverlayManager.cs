@@ -17,6 +17,8 @@ public class OverlayManager : MonoBehaviour {
 	private bool fadingOut;
 	private bool fadingIn;
 	private bool restarting;
+	private bool returnPressed;
+	private bool xPressed;
 
 	// Use this for initialization
 	void Start () {		
@@ -46,10 +48,17 @@ public class OverlayManager : MonoBehaviour {
 		this.fadingIn = val;
 	}
 
+	void Update()
+	{
+		// A key is down for one frame only, which may have no physics step; it waits for the next step.
+		returnPressed |= Input.GetKeyDown (KeyCode.Return);
+		xPressed |= Input.GetKeyDown (KeyCode.X);
+	}
+
 	void FixedUpdate()
 	{
 		// Enter either skips the overlay or, once restarting, reloads the current level.
-		if (Input.GetKeyDown (KeyCode.Return)) {	//	Exit the overlay or reload level and exit		
+		if (returnPressed) {	//	Exit the overlay or reload level and exit		
 			if(!restarting)	//	Exit the overlay
 			{
 				fadingOut = true;
@@ -64,7 +73,7 @@ public class OverlayManager : MonoBehaviour {
 			}
 		}
 		if (canPressNext) {	//	Take care of paging through text and exiting at end of text
-			if (Input.GetKeyDown (KeyCode.X)) {	//	Next page		
+			if (xPressed) {	//	Next page		
 				canPressNext = false;			
 				pressX.enabled = false;
 				// X pages forward until the lines run out, then exits or restarts.
@@ -97,7 +106,7 @@ public class OverlayManager : MonoBehaviour {
 		} else {
 			// X while text is still typing speeds it up, but only when delay equals the original
 			// delay.
-			if(txtManager.delay == txtManager.GetOriginalDelay() && Input.GetKeyDown(KeyCode.X))
+			if(txtManager.delay == txtManager.GetOriginalDelay() && xPressed)
 			{
 				txtManager.delay = 0.025f;	//	Fastest text
 			}
@@ -137,5 +146,6 @@ public class OverlayManager : MonoBehaviour {
 				this.text.Add("Maybe we're both lost.");
 			}
 		}
+		returnPressed = xPressed = false;
 	}
 }

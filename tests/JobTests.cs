@@ -44,8 +44,10 @@ public class JobTests {
 		Assert.False(overlay.pressX.enabled);
 		TypeToEnd(overlay);
 		Assert.Equal("It is dark here.", story.text);
+		Engine.FrameTime = 0.01f;	// every other frame has no physics step, the press's frame among them
 		Press(KeyCode.X);
 		Assert.False(overlay.pressX.enabled);
+		Engine.FrameTime = 0.02f;
 		TypeToEnd(overlay);
 		Assert.Equal("Find the key.", story.text);
 		Press(KeyCode.X);
@@ -57,7 +59,9 @@ public class JobTests {
 
 		Load("1_Kitchen");
 		overlay = Get<OverlayManager>("view");
+		Engine.FrameTime = 0.01f;
 		Press(KeyCode.Return);
+		Engine.FrameTime = 0.02f;
 		Assert.Equal(string.Empty, overlay.txtManager.text.text);
 		Assert.False(overlay.pressEnter.enabled);
 		Frames(25);

@@ -12,6 +12,7 @@ public static class Play {
 	public static void Load(string level) {
 		EnemyFollowProximity.ShadowList.Clear();
 		EnemyFollowProximity.ShadowListRemovalQueue.Clear();
+		Engine.FrameTime = 0.02f;
 		Engine.SetAxis("Horizontal", 0);
 		Engine.SetAxis("Vertical", 0);
 		Levels.Register();
@@ -25,9 +26,10 @@ public static class Play {
 			Engine.Frame();
 	}
 
+	/// <summary>Presses a key for one frame; the overlay takes it in a physics step after that frame.</summary>
 	public static void Press(KeyCode key) {
 		Engine.Press(key);
-		Engine.Frame();
+		Frames(2);
 	}
 
 	/// <summary>Holds an axis for the given frames, then lets go; the last step lands a frame later.</summary>

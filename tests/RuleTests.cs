@@ -52,6 +52,7 @@ public class RuleTests {
 		Assert.Equal(0.2f, overlay.txtManager.delay);
 		TypeToEnd(overlay);
 		Press(KeyCode.X);
+		Engine.FrameTime = 0.01f;
 		Press(KeyCode.X);
 		Assert.Equal(0.025f, overlay.txtManager.delay);
 		TypeToEnd(overlay);
