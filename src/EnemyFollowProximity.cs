@@ -37,7 +37,7 @@ public class EnemyFollowProximity : MonoBehaviour {
 	public int shadowListIndex = -1;
 
 	protected void Start () {
-		this.AnchorPos = (Vector2)transform.position;
+		this.AnchorPos = transform.position;
 		delayNextVelocityChange();
 		this.shadowListIndex = AddToShadowList(this);
 	}
@@ -224,7 +224,7 @@ public class EnemyFollowProximity : MonoBehaviour {
 	}
 
 	Vector2 MoveTowardsPlayer() {
-		return MoveTowardsPosition ((Vector2)getManager ().Player.transform.position);
+		return MoveTowardsPosition (getManager ().Player.transform.position);
 	}
 	
 	Vector2 MoveTowardsPosition(Vector2 pos) {
@@ -267,11 +267,11 @@ public class EnemyFollowProximity : MonoBehaviour {
 	}
 	
 	protected bool IsPlayerNearMe() {
-		return IsPositionWithinRadius((Vector2)getManager ().Player.transform.position, this.proximity);
+		return IsPositionWithinRadius(getManager ().Player.transform.position, this.proximity);
 	}
 	
 	protected bool IsPlayerNearMyStation() {
-		return IsPositionWithinRadiusOfAnchorPosition((Vector2)getManager ().Player.transform.position, this.proximity);
+		return IsPositionWithinRadiusOfAnchorPosition(getManager ().Player.transform.position, this.proximity);
 	}
 	
 	bool IsAtAnchorPosition() {

@@ -49,7 +49,7 @@ public class EnemyPatrol : EnemyFollowProximity {
 		base.onPlayerNear ();
 		// The anchor moves to where the player was spotted, so the shadow returns there rather
 		// than to its spawn.
-		this.AnchorPos = (Vector2)transform.position;
+		this.AnchorPos = transform.position;
 		this.patrolling = false;
 	}
 	

@@ -20,7 +20,7 @@ public class PlayerInventory : MonoBehaviour {
 				//	Create a Rigidbody2D
 				Rigidbody2D temp = Instantiate(projectile, this.transform.position, this.transform.rotation) as Rigidbody2D;
 				// Thrown along the player's local +x at 10 units per second; the speed is fixed.
-				temp.velocity = (Vector2)transform.TransformDirection(new Vector3(10f, 0f));
+				temp.velocity = transform.TransformDirection(new Vector3(10f, 0f));
 				temp.renderer.enabled = true;
 				temp.collider2D.enabled = true;
 			}
