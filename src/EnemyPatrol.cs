@@ -20,7 +20,6 @@ public class EnemyPatrol : EnemyFollowProximity {
 	}
 	
 	protected override Vector2 getAncillaryTarget(Vector2 defensiveTarget) {
-		GameManager manager = getManager();		
 		float step = getStep();
 		float xdiff;
 		float ydiff;

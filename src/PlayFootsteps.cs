@@ -19,7 +19,7 @@ public class PlayFootsteps : MonoBehaviour {
 		Vector2 vect;
 		vect = rigidbody2D.velocity;
 		// A new random clip starts only when the last one has ended, so steps never overlap.
-		if (Mathf.Abs (vect.x) > 0f || Mathf.Abs (rigidbody2D.velocity.y) > 0f) {
+		if (Mathf.Abs (vect.x) > 0f || Mathf.Abs (vect.y) > 0f) {
 			if (!source.isPlaying) {
 				// Next(Count) picks any index from 0 to Count-1; an empty list throws here.
 				source.clip = list[rand.Next(list.Count)];
