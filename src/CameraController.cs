@@ -35,15 +35,15 @@ public class CameraController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		float v = camera.orthographicSize;
-		if(v != OrthographicSizeTarget && isChanging) {
+		float size = camera.orthographicSize;
+		if(size != OrthographicSizeTarget && isChanging) {
 			// Clamps so the last step lands exactly on the target; this check only works for a
 			// growing size.
-			if(v + rateOfChange > OrthographicSizeTarget) {
+			if(size + rateOfChange > OrthographicSizeTarget) {
 				camera.orthographicSize = OrthographicSizeTarget;
 				isChanging = false;
 			} else {						
-				camera.orthographicSize = v + rateOfChange;
+				camera.orthographicSize = size + rateOfChange;
 			}
 		} 
 	}

@@ -18,11 +18,11 @@ public class PlayerInventory : MonoBehaviour {
 			if (Input.GetKeyDown (KeyCode.X)) {
 				hasBaseball = false;
 				//	Create a Rigidbody2D
-				Rigidbody2D temp = Instantiate(projectile, this.transform.position, this.transform.rotation) as Rigidbody2D;
+				Rigidbody2D ball = Instantiate(projectile, this.transform.position, this.transform.rotation) as Rigidbody2D;
 				// Thrown along the player's local +x at 10 units per second; the speed is fixed.
-				temp.velocity = transform.TransformDirection(new Vector3(10f, 0f));
-				temp.renderer.enabled = true;
-				temp.collider2D.enabled = true;
+				ball.velocity = transform.TransformDirection(new Vector3(10f, 0f));
+				ball.renderer.enabled = true;
+				ball.collider2D.enabled = true;
 			}
 		}
 	}

@@ -16,7 +16,7 @@ public class TextManager : MonoBehaviour {
 	public float originalDelay = 0.05f;
 	private float currentTime;
 	private char[] current;
-	private int x = 0;
+	private int charIndex = 0;
 
 
 	// Use this for initialization
@@ -33,7 +33,7 @@ public class TextManager : MonoBehaviour {
 	public void DisplayText(string newText)
 	{
 		// Resets the typing state; enabling the component restarts FixedUpdate typing.
-		x = 0;
+		charIndex = 0;
 		currentTime = 0f;
 		text.text = string.Empty;
 		current = newText.ToCharArray ();
@@ -57,13 +57,13 @@ public class TextManager : MonoBehaviour {
 				this.source.Play();
 				// One character per elapsed delay; at 0.05 a 20-letter line takes about one
 				// second.
-				this.text.text += this.current[x];
+				this.text.text += this.current[charIndex];
 				currentTime = 0f;
-				x++;
+				charIndex++;
 			}
 			// At the end, typing stops, the speed is reset and the overlay is told it can page; an
 			// empty string throws at the append above.
-			if (x >= current.Length) {
+			if (charIndex >= current.Length) {
 				this.enabled = false;
 				this.delay = this.originalDelay;
 				olManager.SetPressNext(true);
