@@ -22,10 +22,10 @@ public class Menu : MonoBehaviour {
 
         if(ran != lastWindow)
         {
-            if (lastWindow < 6)
+            if (lastWindow < windows.Length)
                 windows[lastWindow].renderer.material.color = new Color(1, 1, 1, 0);
             lastWindow = ran;
-            if (lastWindow < 6)
+            if (lastWindow < windows.Length)
                 windows[lastWindow].renderer.material.color = new Color(1, 1, 1, 0.8f);
         }
     }
