@@ -68,9 +68,9 @@ public class Menu : MonoBehaviour {
             theCamera.camera.orthographicSize = Mathf.Lerp(5f, 1f, zoomLevel);
             theCamera.transform.position = Vector3.Lerp(zoomStart, zoomEnd, zoomLevel);
             zoomLevel += 0.01f;
-            float levl = Mathf.Lerp(1f, 0f, zoomLevel);
+            float shade = Mathf.Lerp(1f, 0f, zoomLevel);
             // Backdrop darkens from white to black as zoom proceeds.
-            menuBack.renderer.material.color = new Color(levl, levl, levl, 1f);
+            menuBack.renderer.material.color = new Color(shade, shade, shade, 1f);
         }
         else
         {
